@@ -406,9 +406,9 @@ namespace LanraVex.Modules.LanraVexGallery
             string oriembedCode = embedCode.ToString();
             if (title == "vimeo")
             {
-                // Takes everything after "width=" up to the next quote. When "width=" is absent,
-                // IndexOf gives -1 and the text starts at offset 5.
-                vidwidth = oriembedCode.Substring(oriembedCode.IndexOf("width=") + 6);
+                // Takes everything after width=" up to the next quote. When "width=" is absent,
+                // IndexOf gives -1 and the text starts at offset 6.
+                vidwidth = oriembedCode.Substring(oriembedCode.IndexOf("width=") + 7);
                 if (vidwidth.Contains("\""))
                     vidwidth = vidwidth.Substring(0, vidwidth.IndexOf("\""));
 
@@ -423,9 +423,10 @@ namespace LanraVex.Modules.LanraVexGallery
             string oriembedCode = embedCode.ToString();
             if (title == "vimeo")
             {
-                // Only the start of the value is cut here, so callers get the text after
-                // "height=".
-                vidheight = oriembedCode.Substring(oriembedCode.IndexOf("height=") + 7);
+                // Takes everything after height=" up to the next quote.
+                vidheight = oriembedCode.Substring(oriembedCode.IndexOf("height=") + 8);
+                if (vidheight.Contains("\""))
+                    vidheight = vidheight.Substring(0, vidheight.IndexOf("\""));
             }
 
             return vidheight;
@@ -513,7 +514,7 @@ namespace LanraVex.Modules.LanraVexGallery
                 string width = oriembedCode.Substring(0, oriembedCode.IndexOf('"'));
                 oriembedCode = oriembedCode.Substring(oriembedCode.IndexOf("height=") + 8);
                 string height = oriembedCode.Substring(0, oriembedCode.IndexOf('"'));
-                vids = "dat_lbox_size={{width:" + width + ",height:" + height;
+                vids = "dat_lbox_size={{width:" + width + ",height:" + height + "}}";
             }
             else if (info != null && info != DBNull.Value && title == "vimeo")
             {
@@ -521,7 +522,7 @@ namespace LanraVex.Modules.LanraVexGallery
                 string width = oriembedCode.Substring(0, oriembedCode.IndexOf('"'));
                 oriembedCode = oriembedCode.Substring(oriembedCode.IndexOf("height=") + 8);
                 string height = oriembedCode.Substring(0, oriembedCode.IndexOf('"'));
-                vids = "dat_lbox_size={{width:" + width + ",height:" + height;
+                vids = "dat_lbox_size={{width:" + width + ",height:" + height + "}}";
             }
             else
             {
@@ -532,7 +533,7 @@ namespace LanraVex.Modules.LanraVexGallery
                     string width = oriembedCode.Substring(0, oriembedCode.IndexOf('"'));
                     oriembedCode = oriembedCode.Substring(oriembedCode.IndexOf("height=") + 8);
                     string height = oriembedCode.Substring(0, oriembedCode.IndexOf('"'));
-                    vids = "dat_lbox_size={{width:" + width + ",height:" + height;
+                    vids = "dat_lbox_size={{width:" + width + ",height:" + height + "}}";
                 }
                 catch
                 {
@@ -1034,6 +1035,7 @@ namespace LanraVex.Modules.LanraVexGallery
                 OverlayGallery = "false";
                 OverlayGallery2 = "false";
                 LightboxType = "prettyPhoto";
+                jQuery = edsJquery.jQVersion;
                 // Android and webOS are flagged as well as iPhone and iPad, so IsIos really means
                 // any of these mobile agents. A missing User-Agent header makes ToLower throw, and
                 // the outer catch then skips the rest of the setup.
@@ -1656,8 +1658,6 @@ namespace LanraVex.Modules.LanraVexGallery
 
                             StringBuilder sbscript = new System.Text.StringBuilder();
                             sbscript.Append("<script language=\"javascript\" type=\"text/javascript\">");
-                            // jQuery is assigned only in OnPreRender, which runs after Page_Load,
-                            // so at this point it holds whatever value it had before.
                             sbscript.Append(jQuery + "(document).ready(function () { ");
                             //use mid to ensure only one slider is affedcted by the query when 2 sliders use the same gallery
                             sbscript.Append("var myurl='" + ModuleId.ToString() + "/" + Request.QueryString["open"] + "'\n");
@@ -1714,7 +1714,6 @@ namespace LanraVex.Modules.LanraVexGallery
             {
                 res.RegisterScript(this.ControlPath.Replace(".ascx", "") + "js/lightbox/jquery.lightbox.js");
             }
-            jQuery = edsJquery.jQVersion;
         }
         #endregion
     }
