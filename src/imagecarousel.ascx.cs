@@ -1325,19 +1325,19 @@ namespace LanraVex.Modules.LanraVexGallery
                         // and fadeIn take a "duration" option, while other effects take "length".
                         if (myappSettings.ShowEffect == "slideDown" || myappSettings.ShowEffect == "fadeIn")
                         {
-                            myappSettings.ShowEffect = ". duration: " + myappSettings.ShowEffectDuration + " })";
+                            myappSettings.ShowEffect = ", duration: " + myappSettings.ShowEffectDuration + " })";
                         }
                         else
                         {
-                            myappSettings.ShowEffect = ". length: " + myappSettings.ShowEffectDuration + " })";
+                            myappSettings.ShowEffect = ", length: " + myappSettings.ShowEffectDuration + " })";
                         }
                         if (myappSettings.HideEffect == "slideDown" || myappSettings.HideEffect == "fadeIn")
                         {
-                            myappSettings.HideEffect = ". duration: " + myappSettings.HideEffectDuration + " });";
+                            myappSettings.HideEffect = ", duration: " + myappSettings.HideEffectDuration + " });";
                         }
                         else
                         {
-                            myappSettings.HideEffect = ". length: " + myappSettings.HideEffectDuration + " })";
+                            myappSettings.HideEffect = ", length: " + myappSettings.HideEffectDuration + " })";
                         }
 
                     }
@@ -1345,13 +1345,13 @@ namespace LanraVex.Modules.LanraVexGallery
                     {
                         myappSettings.TooltipPosition = "bottom center";
                         myappSettings.TargetPosition = "middle center";
-                        myappSettings.ShowEffectDuration = "180px";
-                        myappSettings.HideEffectDuration = "180px";
+                        myappSettings.ShowEffectDuration = "180";
+                        myappSettings.HideEffectDuration = "180";
                         myappSettings.TooltipBorder = "1px solid #666";
                         myappSettings.TooltipRadius = "1px solid #666";
                         myappSettings.TooltipTheme = "tQTip1.css";
-                        myappSettings.ShowEffect = ". length: " + myappSettings.ShowEffectDuration + " })";
-                        myappSettings.HideEffect = ". length: " + myappSettings.HideEffectDuration + " })";
+                        myappSettings.ShowEffect = ", length: " + myappSettings.ShowEffectDuration + " })";
+                        myappSettings.HideEffect = ", length: " + myappSettings.HideEffectDuration + " })";
                     }
 
                     // The CSS file name without its extension becomes the carousel class, so
