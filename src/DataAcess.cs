@@ -36,18 +36,9 @@ namespace LanraVex.Modules.LanraVexGallery
             {
                 return " ORDER BY RAND()";
             }
-            string column = "SortOrder";
-            using (MySqlConnection con = new MySqlConnection(ConfigurationManager.ConnectionStrings["SiteSqlServer"].ConnectionString))
-            using (MySqlCommand cmd = new MySqlCommand("SELECT COLUMN_NAME FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME = 'Media' AND COLUMN_NAME = @sorting", con))
-            {
-                cmd.Parameters.AddWithValue("@sorting", sorting ?? "");
-                con.Open();
-                object found = cmd.ExecuteScalar();
-                if (found != null)
-                {
-                    column = found.ToString();
-                }
-            }
+            DataTable found = Fill("SELECT COLUMN_NAME FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME = 'Media' AND COLUMN_NAME = @sorting",
+                new MySqlParameter("@sorting", sorting ?? "")).Tables[0];
+            string column = found.Rows.Count > 0 ? found.Rows[0][0].ToString() : "SortOrder";
             return " ORDER BY m.`" + column + "`" + (ascType == "Descending" ? " DESC" : "") + ", m.PictureID";
         }
 
