@@ -23,7 +23,6 @@ namespace LanraVex.Modules.LanraVexGallery
             }
             catch (Exception)
             {
-                file = null;
             }
 
             if (file == null || !File.Exists(file))

@@ -110,8 +110,8 @@ namespace LanraVexGallery.Tests
             string youtube = Regex.Match(Slide(html, "4"), "src=\"(/DesktopModules/LanraVexGallery/slimbox/player.aspx\\?first-url=[^\"]*)\"").Groups[1].Value;
             Assert.StartsWith("/DesktopModules/LanraVexGallery/slimbox/player.aspx?first-url=https%3a%2f%2fwww.youtube-nocookie.com%2fembed%2faqz-KE-bpKQ%3fautoplay%3dfalse%26showinfo%3dtrue%26fs%3dtrue", youtube);
             Assert.Contains("data-lbox=\"dat_lbox_size={{width:560,height:315}}\"", Slide(html, "4"));
-            Assert.Contains("<iframe src=\"https://www.youtube-nocookie.com/embed/aqz-KE-bpKQ?autoplay=false&amp;showinfo=true&amp;fs=true\"",
-                site.Client.GetStringAsync(WebUtility.HtmlDecode(youtube)).Result.Replace("id=\"ifrVideo\" allowfullscreen=\"allowfullscreen\" ", ""));
+            Assert.Matches("<iframe [^>]*src=\"https://www.youtube-nocookie.com/embed/aqz-KE-bpKQ\\?autoplay=false&amp;showinfo=true&amp;fs=true\"",
+                site.Client.GetStringAsync(WebUtility.HtmlDecode(youtube)).Result);
             Assert.Contains("src=\"/DesktopModules/LanraVexGallery/slimbox/player.aspx?image=https://i.vimeocdn.com/video/76979871\" width=\"655\" height=\"410\"", Slide(html, "5"));
             Assert.Contains("src=\"https://i.vimeocdn.com/video/76979871\"", site.Client.GetStringAsync("/DesktopModules/LanraVexGallery/slimbox/player.aspx?image=https://i.vimeocdn.com/video/76979871").Result);
 
