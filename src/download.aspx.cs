@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.IO;
 
 namespace LanraVex.Modules.LanraVexGallery
@@ -19,7 +20,7 @@ namespace LanraVex.Modules.LanraVexGallery
             try
             {
                 byte[] encbuff = Convert.FromBase64String(Request.QueryString["file"]);
-                file = Server.MapPath(StringHelpers.Decryption(encbuff, "nveypsjrAzdUrqWZ"));
+                file = Server.MapPath(StringHelpers.Decryption(encbuff, ConfigurationManager.AppSettings["LanraVexGalleryDownloadKey"]));
             }
             catch (Exception)
             {

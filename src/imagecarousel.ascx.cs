@@ -5,6 +5,7 @@ using System.Xml;
 using System.Data;
 using System.Web;
 using System.Text;
+using System.Configuration;
 
 using DotNetNuke;
 using DotNetNuke.Entities.Modules;
@@ -688,7 +689,7 @@ namespace LanraVex.Modules.LanraVexGallery
                     // The file name is encrypted, Base64-encoded and then URL-encoded, because
                     // Base64 can contain '+', '/' and '=' which must survive the query string.
                     // download.aspx has to reverse the same steps with the same key.
-                    byte[] encbuff = StringHelpers.Encryption(oNormalImage.ToString(), "nveypsjrAzdUrqWZ");
+                    byte[] encbuff = StringHelpers.Encryption(oNormalImage.ToString(), ConfigurationManager.AppSettings["LanraVexGalleryDownloadKey"]);
                     string file = Convert.ToBase64String(encbuff);
                     file = HttpContext.Current.Server.UrlEncode(file);
                     strUrl = ControlPath.Replace(".ascx", "") + "download.aspx?file=" + file;
@@ -697,7 +698,7 @@ namespace LanraVex.Modules.LanraVexGallery
                 // values fall back to the normal image.
                 if (oHiresImage.ToString().Length > 10)
                 {
-                    byte[] encbuff = StringHelpers.Encryption(oHiresImage.ToString(), "nveypsjrAzdUrqWZ");
+                    byte[] encbuff = StringHelpers.Encryption(oHiresImage.ToString(), ConfigurationManager.AppSettings["LanraVexGalleryDownloadKey"]);
                     string file = Convert.ToBase64String(encbuff);
                     file = HttpContext.Current.Server.UrlEncode(file);
                     strUrl = ControlPath.Replace(".ascx", "") + "download.aspx?file=" + file;
@@ -718,14 +719,14 @@ namespace LanraVex.Modules.LanraVexGallery
             string strUrl = "";
             if (oHiresImage.ToString().Length > 10)
             {
-                byte[] encbuff = StringHelpers.Encryption(oHiresImage.ToString(), "nveypsjrAzdUrqWZ");
+                byte[] encbuff = StringHelpers.Encryption(oHiresImage.ToString(), ConfigurationManager.AppSettings["LanraVexGalleryDownloadKey"]);
                 string file = Convert.ToBase64String(encbuff);
                 file = HttpContext.Current.Server.UrlEncode(file);
                 strUrl = ControlPath.Replace(".ascx", "") + "download.aspx?file=" + file;
             }
             else
             {
-                byte[] encbuff = StringHelpers.Encryption(oNormalImage.ToString(), "nveypsjrAzdUrqWZ");
+                byte[] encbuff = StringHelpers.Encryption(oNormalImage.ToString(), ConfigurationManager.AppSettings["LanraVexGalleryDownloadKey"]);
                 string file = Convert.ToBase64String(encbuff);
                 file = HttpContext.Current.Server.UrlEncode(file);
                 strUrl = ControlPath.Replace(".ascx", "") + "download.aspx?file=" + file;
