@@ -662,9 +662,9 @@ namespace LanraVex.Modules.LanraVexGallery
                 opath = PortalSettings.HomeDirectory.ToString() + "/lanravexgallery/" + ModuleId.ToString() + "/cache/" + myappSettings.DisplayType + "/" + o.ToString();
                 if (File.Exists(Server.MapPath(opath)))
                 {
-                    // File.Copy throws if npath appears between the Exists check and the copy, for
-                    // example when two requests race. Nothing here catches that.
-                    File.Copy(Server.MapPath(opath), Server.MapPath(npath));
+                    // Overwrites npath if it appears between the Exists check and the copy, for
+                    // example when two requests race.
+                    File.Copy(Server.MapPath(opath), Server.MapPath(npath), true);
                 }
 
                 return npath;
