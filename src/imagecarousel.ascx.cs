@@ -1038,9 +1038,8 @@ namespace LanraVex.Modules.LanraVexGallery
                 LightboxType = "prettyPhoto";
                 jQuery = edsJquery.jQVersion;
                 // Android and webOS are flagged as well as iPhone and iPad, so IsIos really means
-                // any of these mobile agents. A missing User-Agent header makes ToLower throw, and
-                // the outer catch then skips the rest of the setup.
-                if (Request.UserAgent.ToLower().Contains("iphone") || Request.UserAgent.ToLower().Contains("ipad") || Request.UserAgent.ToLower().Contains("android") || Request.UserAgent.ToLowerInvariant().Contains("webos"))
+                // any of these mobile agents. A missing User-Agent header counts as a desktop agent.
+                if ((Request.UserAgent ?? "").ToLower().Contains("iphone") || (Request.UserAgent ?? "").ToLower().Contains("ipad") || (Request.UserAgent ?? "").ToLower().Contains("android") || (Request.UserAgent ?? "").ToLowerInvariant().Contains("webos"))
                 {
                     IsIos = true;
                 }
