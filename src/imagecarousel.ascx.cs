@@ -1246,6 +1246,8 @@ namespace LanraVex.Modules.LanraVexGallery
                 {
                     myappSettings.RandomizeMedia = "0";
                 }
+                // The media select and the open script convert this to a Boolean, so "1" and "0" become "True" and "False".
+                myappSettings.RandomizeMedia = (myappSettings.RandomizeMedia == "1" || myappSettings.RandomizeMedia.ToLower() == "true").ToString();
                 if (myappSettings.DisplayType == "slider")
                 {
                     #region ImagerCarousel

@@ -169,6 +169,8 @@ namespace LanraVexGallery.Tests
             string html = site.Get("mid=1&open=3");
             Assert.Contains("<script language=\"javascript\" type=\"text/javascript\">jQuery(document).ready(function () { var myurl='1/3'", html);
             Assert.Contains("turn_page(1,2);", html);
+            site.Settings(21, "RandomizeMedia", "0");
+            Assert.Contains("turn_page(21,2);", site.Get("mid=21&open=3"));
         }
 
         [Fact]
