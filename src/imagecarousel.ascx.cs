@@ -1427,9 +1427,9 @@ namespace LanraVex.Modules.LanraVexGallery
                         bIsInRole = true;
                     }
 
-                    //addming this as a workaround.
+                    //addming this as a workaround for signed-in users.
                     //why, because accesing app settings in the download page to check for roles acts differently.
-                    if (myappSettings.DownloadRoles.Contains("Registered Users"))
+                    if (UserId != -1 && myappSettings.DownloadRoles.Contains("Registered Users"))
                     {
                         bIsInRole = true;
                     }

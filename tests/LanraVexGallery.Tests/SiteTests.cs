@@ -152,6 +152,9 @@ namespace LanraVexGallery.Tests
             Assert.DoesNotContain("lvg-download", site.Get("mid=1&userid=3&roles=Subscribers"));
             site.Settings(16, "DownloadRoles", "Downloaders;AllUsers");
             Assert.Contains("class=\"lvg-download\" href=\"/DesktopModules/LanraVexGallery/download.aspx?file=", site.Get("mid=16"));
+            site.Settings(16, "DownloadRoles", "Registered Users");
+            Assert.DoesNotContain("lvg-download", site.Get("mid=16"));
+            Assert.Contains("lvg-download", site.Get("mid=16&userid=2"));
         }
 
         [Fact]
