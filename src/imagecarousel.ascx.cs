@@ -172,7 +172,6 @@ namespace LanraVex.Modules.LanraVexGallery
         {
             string vidwidth = "";
             string title = vidType.ToString();
-            string oriembedCode = embedCode.ToString();
             string vidheight = GetVideoHeight(vidType, embedCode);
             string vidwidtho = GetVideoWidth(vidType, embedCode);
 
@@ -369,7 +368,6 @@ namespace LanraVex.Modules.LanraVexGallery
         {
             string vidwidth = "";
             string title = vidType.ToString();
-            string oriembedCode = embedCode.ToString();
             string vidheight = GetVideoHeight(vidType, embedCode);
             string vidwidtho = GetVideoWidth(vidType, embedCode);
 
@@ -1181,8 +1179,7 @@ namespace LanraVex.Modules.LanraVexGallery
                 // enables it and the browser lists image/webp.
                 if (Request.AcceptTypes != null && myappSettings.EnableWebpImages == "1")
                 {
-                    bool Result = Request.AcceptTypes.Contains("image/webp");
-                    if (Result == true)
+                    if (Request.AcceptTypes.Contains("image/webp"))
                     {
                         PicCanUseWebp = true;
                     }
@@ -1277,7 +1274,6 @@ namespace LanraVex.Modules.LanraVexGallery
                     myappSettings.LightboxDescription = root.SelectSingleNode("LightboxDescription").ChildNodes[0].Value.ToString();
 
                     myappSettings.LightboxTitle = root.SelectSingleNode("LightboxTitle").ChildNodes[0].Value.ToString();
-                    myappSettings.LightboxTitle = myappSettings.LightboxTitle;
                     myappSettings.PagingVisible = root.SelectSingleNode("PagingVisible").ChildNodes[0].Value.ToString();
                     myappSettings.SSTNProportionally = root.SelectSingleNode("SSTNProportionally").ChildNodes[0].Value.ToString();
 
@@ -1644,12 +1640,11 @@ namespace LanraVex.Modules.LanraVexGallery
                             // ends the rest of Page_Load silently.
                             int ret = Convert.ToInt32(Request.QueryString["open"]);
 
-                            DataSet ds = new DataSet();
                             // Row order here has to match the repeater's order, so the same
                             // gallery, randomize flag and sort settings are passed as for
                             // odsGetOnlyImages; otherwise rowIndex would point at a different
                             // slide.
-                            ds = DataAcess.GetRandomImagesFromGallerySorting(Convert.ToInt32(myappSettings.GalleryID), Convert.ToBoolean(myappSettings.RandomizeMedia), myappSettings.MediaSorting, myappSettings.MediaSortingAscType);
+                            DataSet ds = DataAcess.GetRandomImagesFromGallerySorting(Convert.ToInt32(myappSettings.GalleryID), Convert.ToBoolean(myappSettings.RandomizeMedia), myappSettings.MediaSorting, myappSettings.MediaSortingAscType);
                             System.Data.DataTable myMembers = ds.Tables[0];
                             // Rows.Find needs a primary key, so PictureID is set as the key first.
                             // If the id from "open" is not in the gallery, Find gives null and
