@@ -102,17 +102,17 @@ namespace LanraVex.Modules.LanraVexGallery
             {
                 // The whole video URL is encoded so that it travels as one parameter to the player
                 // page.
-                var yttr = Server.UrlEncode(VideoUrl);
+                var encodedUrl = Server.UrlEncode(VideoUrl);
                 if (VideoUrl.Contains("?"))
                 {
-                    yttr += "&" + videosettings;
+                    encodedUrl += "&" + videosettings;
                 }
                 else
                 {
-                    yttr += "&" + videosettings;
+                    encodedUrl += "&" + videosettings;
                 }
 
-                VideoUrl = ControlPath.Replace(".ascx", "") + "slimbox/player.aspx?first-url=" + yttr;
+                VideoUrl = ControlPath.Replace(".ascx", "") + "slimbox/player.aspx?first-url=" + encodedUrl;
             }
 
 
@@ -132,7 +132,7 @@ namespace LanraVex.Modules.LanraVexGallery
                 if (DisplayWhat == st || (DisplayWhat == "vimeo" && st == "unknown"))
                 {
                     //if we detect IOS siply open the video
-                    if (IsIos == false)
+                    if (IsMobile == false)
                     {
                         if (myappSettings.UseFlowPlayer == "1" && player == "FlowPlayer")
                         {
@@ -151,7 +151,7 @@ namespace LanraVex.Modules.LanraVexGallery
                 if (objFE.ToString() == "mov" || objFE.ToString() == "flv")
                 {
                     //if we detect IOS siply open the video
-                    if (IsIos == false)
+                    if (IsMobile == false)
                     {
                         if (myappSettings.UseFlowPlayer == "1" && player == "FlowPlayer")
                         {
@@ -170,7 +170,7 @@ namespace LanraVex.Modules.LanraVexGallery
 
         protected string RepNamesFlow(object vidType, object embedCode)
         {
-            string vidwidth = "";
+            string vidattributes = "";
             string title = vidType.ToString();
             string vidheight = GetVideoHeight(vidType, embedCode);
             string vidwidtho = GetVideoWidth(vidType, embedCode);
@@ -181,9 +181,9 @@ namespace LanraVex.Modules.LanraVexGallery
                 // int.Parse throws when the embed code has no numeric width or height.
                 int vwidth = int.Parse(vidwidtho) + 5;
                 int vheight = int.Parse(vidheight) + 5;
-                vidwidth = "class = \"flowplayer\" style= \"width:" + vwidth.ToString() + "px; height:" + vheight.ToString();
+                vidattributes = "class = \"flowplayer\" style= \"width:" + vwidth.ToString() + "px; height:" + vheight.ToString();
             }
-            return vidwidth;
+            return vidattributes;
         }
 
         /// <summary>
@@ -196,7 +196,7 @@ namespace LanraVex.Modules.LanraVexGallery
             {
                 if (objFE.ToString() == "mov" || objFE.ToString() == "flv")
                 {
-                    if (IsIos == false)
+                    if (IsMobile == false)
                     {
                         return false;
                     }
@@ -206,7 +206,7 @@ namespace LanraVex.Modules.LanraVexGallery
             if (o != null && o != DBNull.Value)
             {
                 String st = o.ToString();
-                if (DisplayWhat == st && IsIos == false)
+                if (DisplayWhat == st && IsMobile == false)
                 {
                     return true;
                 }
@@ -224,7 +224,7 @@ namespace LanraVex.Modules.LanraVexGallery
             {
                 if (objFE.ToString() == "mov" || objFE.ToString() == "flv")
                 {
-                    if (IsIos == true)
+                    if (IsMobile == true)
                     {
                         return false;
                     }
@@ -233,7 +233,7 @@ namespace LanraVex.Modules.LanraVexGallery
             if (o != null && o != DBNull.Value)
             {
                 String st = o.ToString();
-                if (DisplayWhat == st && IsIos == true)
+                if (DisplayWhat == st && IsMobile == true)
                 {
                     return true;
                 }
@@ -251,7 +251,7 @@ namespace LanraVex.Modules.LanraVexGallery
                 String st = o.ToString();
                 if (DisplayWhat == st || (DisplayWhat == "vimeo" && st == "unknown"))
                 {
-                    if (IsIos == false)
+                    if (IsMobile == false)
                     {
                         return true;
                     }
@@ -263,7 +263,7 @@ namespace LanraVex.Modules.LanraVexGallery
                 if (objFE.ToString() == "mov" || objFE.ToString() == "flv")
                 {
                     //if we detect IOS siply open the video
-                    if (IsIos == false)
+                    if (IsMobile == false)
                     {
                         return true;
                     }
@@ -366,7 +366,7 @@ namespace LanraVex.Modules.LanraVexGallery
 
         protected string RepNames(object vidType, object embedCode)
         {
-            string vidwidth = "";
+            string vidattributes = "";
             string title = vidType.ToString();
             string vidheight = GetVideoHeight(vidType, embedCode);
             string vidwidtho = GetVideoWidth(vidType, embedCode);
@@ -376,26 +376,26 @@ namespace LanraVex.Modules.LanraVexGallery
                 // Adds room for the player frame; for example, 640x360 becomes 655x410.
                 int vwidth = int.Parse(vidwidtho) + 15;
                 int vheight = int.Parse(vidheight) + 50;
-                vidwidth = "width=\"" + vwidth.ToString() + "\" height=\"" + vheight.ToString();
+                vidattributes = "width=\"" + vwidth.ToString() + "\" height=\"" + vheight.ToString();
             }
 
-            return vidwidth;
+            return vidattributes;
         }
 
         protected string RepVidNames(object vidType, object embedCode)
         {
-            string vidheight = "";
+            string vidembedCode = "";
             string title = vidType.ToString();
             string oriembedCode = embedCode.ToString();
             if (title == "vimeo")
             {
                 // Also turns off the byline and portrait wherever the title is turned off, then
                 // removes the portrait switch placed right after '?'.
-                vidheight = oriembedCode.Replace("title=0", "title=0&byline=0&portrait=0");
-                vidheight = vidheight.Replace("?portrait=1&", "?");
+                vidembedCode = oriembedCode.Replace("title=0", "title=0&byline=0&portrait=0");
+                vidembedCode = vidembedCode.Replace("?portrait=1&", "?");
             }
 
-            return vidheight;
+            return vidembedCode;
         }
 
         protected string GetVideoWidth(object vidType, object embedCode)
@@ -504,7 +504,7 @@ namespace LanraVex.Modules.LanraVexGallery
         /// </summary>
         protected string GetLightBoxSize(object info, object embedCode)
         {
-            string vids = "dat_lbox_size={{width:1280,height:720}}";
+            string lightboxSize = "dat_lbox_size={{width:1280,height:720}}";
             string title = info.ToString();
             string oriembedCode = Server.HtmlDecode(embedCode.ToString());
             if (info != null && info != DBNull.Value && title == "youtu")
@@ -513,7 +513,7 @@ namespace LanraVex.Modules.LanraVexGallery
                 string width = oriembedCode.Substring(0, oriembedCode.IndexOf('"'));
                 oriembedCode = oriembedCode.Substring(oriembedCode.IndexOf("height=") + 8);
                 string height = oriembedCode.Substring(0, oriembedCode.IndexOf('"'));
-                vids = "dat_lbox_size={{width:" + width + ",height:" + height + "}}";
+                lightboxSize = "dat_lbox_size={{width:" + width + ",height:" + height + "}}";
             }
             else if (info != null && info != DBNull.Value && title == "vimeo")
             {
@@ -521,7 +521,7 @@ namespace LanraVex.Modules.LanraVexGallery
                 string width = oriembedCode.Substring(0, oriembedCode.IndexOf('"'));
                 oriembedCode = oriembedCode.Substring(oriembedCode.IndexOf("height=") + 8);
                 string height = oriembedCode.Substring(0, oriembedCode.IndexOf('"'));
-                vids = "dat_lbox_size={{width:" + width + ",height:" + height + "}}";
+                lightboxSize = "dat_lbox_size={{width:" + width + ",height:" + height + "}}";
             }
             else
             {
@@ -532,7 +532,7 @@ namespace LanraVex.Modules.LanraVexGallery
                     string width = oriembedCode.Substring(0, oriembedCode.IndexOf('"'));
                     oriembedCode = oriembedCode.Substring(oriembedCode.IndexOf("height=") + 8);
                     string height = oriembedCode.Substring(0, oriembedCode.IndexOf('"'));
-                    vids = "dat_lbox_size={{width:" + width + ",height:" + height + "}}";
+                    lightboxSize = "dat_lbox_size={{width:" + width + ",height:" + height + "}}";
                 }
                 catch
                 {
@@ -540,7 +540,7 @@ namespace LanraVex.Modules.LanraVexGallery
                 }
 
             }
-            return vids;
+            return lightboxSize;
         }
 
         /// <summary>
@@ -552,7 +552,7 @@ namespace LanraVex.Modules.LanraVexGallery
             if (o != null && o != DBNull.Value)
             {
                 String st = o.ToString();
-                if (DisplayWhat == st && IsIos == true)
+                if (DisplayWhat == st && IsMobile == true)
                 {
                     return true;
                 }
@@ -562,7 +562,7 @@ namespace LanraVex.Modules.LanraVexGallery
                 if (objFE.ToString() == "mov" || objFE.ToString() == "flv")
                 {
                     //if we detect IOS siply open the video
-                    if (IsIos == true)
+                    if (IsMobile == true)
                     {
                         return true;
                     }
@@ -624,15 +624,15 @@ namespace LanraVex.Modules.LanraVexGallery
         /// </summary>
         protected string GetAlt(object Title, object oPictureID)
         {
-            string latt = HtmlUtils.Clean(Title.ToString().Replace("[BR]", "<br>"), true).Trim();
+            string alt = HtmlUtils.Clean(Title.ToString().Replace("[BR]", "<br>"), true).Trim();
 
-            if (string.IsNullOrWhiteSpace(latt))
+            if (string.IsNullOrWhiteSpace(alt))
             {
 
                 return "LanraVex Gallery Image: ";
 
             }
-            return latt;
+            return alt;
 
 
         }
@@ -803,7 +803,7 @@ namespace LanraVex.Modules.LanraVexGallery
         /// <summary>
         /// iOS devices do not support autoplay so there is no reason to load flowplayer or video .js
         /// </summary>
-        bool IsIos = false;
+        bool IsMobile = false;
 
         /// <summary>
         /// We need this or we would not  be able to force the slider to load webp images
@@ -1035,11 +1035,11 @@ namespace LanraVex.Modules.LanraVexGallery
                 OverlayGallery2 = "false";
                 LightboxType = "prettyPhoto";
                 jQuery = edsJquery.jQVersion;
-                // Android and webOS are flagged as well as iPhone and iPad, so IsIos really means
-                // any of these mobile agents. A missing User-Agent header counts as a desktop agent.
+                // iPhone, iPad, Android and webOS agents count as mobile. A missing User-Agent header
+                // counts as a desktop agent.
                 if ((Request.UserAgent ?? "").ToLower().Contains("iphone") || (Request.UserAgent ?? "").ToLower().Contains("ipad") || (Request.UserAgent ?? "").ToLower().Contains("android") || (Request.UserAgent ?? "").ToLowerInvariant().Contains("webos"))
                 {
-                    IsIos = true;
+                    IsMobile = true;
                 }
                 String strFilePathSlider = ControlPath.Replace(".ascx", "");
                 this.strOpenMedia = Localization.GetString("lb_OpenMedia", strFilePathSlider);
@@ -1151,18 +1151,18 @@ namespace LanraVex.Modules.LanraVexGallery
 
                 if (myappSettings.ShowTitle == "1" || myappSettings.ShowDescription == "1")
                 {
-                    DataSet galttemp = DataAcess.SelectLocalizedGalleryTitleDescription(PortalId, Convert.ToInt32(myappSettings.GalleryID), localecode);
+                    DataSet galleryTitleDescription = DataAcess.SelectLocalizedGalleryTitleDescription(PortalId, Convert.ToInt32(myappSettings.GalleryID), localecode);
                     if (myappSettings.ShowTitle == "1")
                     {
                         this.lblTGTitle.Visible = true;
                         // Column 1 holds the localized title and column 2 the description. If no
                         // row comes back, Rows[0] throws into the outer catch.
-                        this.lblTGTitle.Text = galttemp.Tables[0].Rows[0].ItemArray[1].ToString();
+                        this.lblTGTitle.Text = galleryTitleDescription.Tables[0].Rows[0].ItemArray[1].ToString();
                     }
                     if (myappSettings.ShowDescription == "1")
                     {
                         this.lblTGDescription.Visible = true;
-                        this.lblTGDescription.Text = galttemp.Tables[0].Rows[0].ItemArray[2].ToString();
+                        this.lblTGDescription.Text = galleryTitleDescription.Tables[0].Rows[0].ItemArray[2].ToString();
                     }
                 }
 
@@ -1638,19 +1638,19 @@ namespace LanraVex.Modules.LanraVexGallery
                         {
                             // A non-numeric "open" value throws here, and the outer catch then
                             // ends the rest of Page_Load silently.
-                            int ret = Convert.ToInt32(Request.QueryString["open"]);
+                            int openPictureId = Convert.ToInt32(Request.QueryString["open"]);
 
                             // Row order here has to match the repeater's order, so the same
                             // gallery, randomize flag and sort settings are passed as for
                             // odsGetOnlyImages; otherwise rowIndex would point at a different
                             // slide.
                             DataSet ds = DataAcess.GetRandomImagesFromGallerySorting(Convert.ToInt32(myappSettings.GalleryID), Convert.ToBoolean(myappSettings.RandomizeMedia), myappSettings.MediaSorting, myappSettings.MediaSortingAscType);
-                            System.Data.DataTable myMembers = ds.Tables[0];
+                            System.Data.DataTable mediaTable = ds.Tables[0];
                             // Rows.Find needs a primary key, so PictureID is set as the key first.
                             // If the id from "open" is not in the gallery, Find gives null and
                             // IndexOf returns -1.
-                            myMembers.PrimaryKey = new System.Data.DataColumn[] { ds.Tables[0].Columns["PictureID"] };
-                            int rowIndex = ds.Tables[0].Rows.IndexOf(ds.Tables[0].Rows.Find(ret));
+                            mediaTable.PrimaryKey = new System.Data.DataColumn[] { ds.Tables[0].Columns["PictureID"] };
+                            int rowIndex = ds.Tables[0].Rows.IndexOf(ds.Tables[0].Rows.Find(openPictureId));
                             ds.Dispose();
 
                             StringBuilder sbscript = new System.Text.StringBuilder();
