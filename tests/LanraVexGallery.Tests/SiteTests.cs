@@ -7,7 +7,7 @@ using Xunit;
 namespace LanraVexGallery.Tests
 {
     /// <summary>
-    /// The jobs of the control, through the example page of the running site.
+    /// What the control does, through the example page of the running site.
     /// </summary>
     [Collection("site")]
     public class SiteTests
